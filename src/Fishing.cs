@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Fishing : MonoBehaviour {
+
+	public Collider tipCollider;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlayerController : MonoBehaviour {
+
+	public PlayerData playerData;
+
+	public void GetHit (float damage) {
+		playerData.healthCurrent -= damage;
+	}
+}

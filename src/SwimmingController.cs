@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SwimmingController : MonoBehaviour {
+
+	public bool inWater;
+	public bool inTaigaWater;
+}
