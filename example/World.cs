@@ -88,7 +88,7 @@ public static class World {
 		player.inventoryPanel = inventoryPanel;
 		player.BoxPanel = boxPanel;
 		player.cameraAnimator = Make ("Camera", fps.transform, 0, 0.5f, 0).AddComponent<Animator> ();
-		player.arm = player.armRotator = Make ("Arm", fps.transform, 0, 0, 0).transform;
+		player.arm = Make ("Arm", fps.transform, 0, 0, 0).transform;
 		GameObject melee = Make ("MeleeTrigger", fps.transform, 0, 0, 0);
 		player.meleeTrigger = Box (melee, 1, 1, 1, true);
 		player.meleeTrigger.enabled = false;
