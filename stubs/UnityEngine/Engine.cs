@@ -54,13 +54,10 @@ namespace UnityEngine {
 
 		// The side of a trigger contact: the collider's object and the object of its Rigidbody hear the other.
 		static void Hear (Collider self, Collider other, string message) {
-			foreach (MonoBehaviour b in self.gameObject.components.OfType<MonoBehaviour> ().ToList ())
-				Send (b, message, other);
 			Rigidbody body = self.GetComponentInParent<Rigidbody> ();
-			if (body != null && body.gameObject != self.gameObject) {
-				foreach (MonoBehaviour b in body.gameObject.components.OfType<MonoBehaviour> ().ToList ())
-					Send (b, message, other);
-			}
+			GameObject[] hearers = body != null ? new[] { self.gameObject, body.gameObject } : new[] { self.gameObject };
+			foreach (MonoBehaviour b in hearers.Distinct ().SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ())
+				Send (b, message, other);
 		}
 
 		static bool Meet (BoxCollider a, BoxCollider b) {

@@ -49,8 +49,9 @@ namespace UnityEngine {
 						if (o < min [i] || o > max [i])
 							far = -1;
 					} else {
-						near = MathF.Max (near, MathF.Min ((min [i] - o) / d, (max [i] - o) / d));
-						far = MathF.Min (far, MathF.Max ((min [i] - o) / d, (max [i] - o) / d));
+						float toMin = (min [i] - o) / d, toMax = (max [i] - o) / d;
+						near = MathF.Max (near, MathF.Min (toMin, toMax));
+						far = MathF.Min (far, MathF.Max (toMin, toMax));
 					}
 				}
 				if (!inside && near <= far && near <= hitInfo.distance)
