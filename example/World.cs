@@ -120,7 +120,7 @@ public static class World {
 		GameObject arrow = Make ("Arrow", null, 0, -100, 0);
 		arrow.AddComponent<Arrow> ();
 		arrow.AddComponent<Rigidbody> ();
-		bow.arrowPrefab = arrow;
+		Resources.assets ["Prefabs/ArrowPrefab"] = arrow;
 		Weapon rod = MakeWeapon (player.arm, ItemType.FishingPole, WeaponType.FishingRod, WeaponShotType.FishingRod, AnimationType.FishingPole, 1);
 		rod.fishTime = 1;
 		rod.fishing = rod.gameObject.AddComponent<Fishing> ();
@@ -143,6 +143,8 @@ public static class World {
 		bear.isBot = true;
 		Weapon gun = MakeWeapon (bearObject.transform, ItemType.Rifle, WeaponType.Gun, WeaponShotType.Gun, AnimationType.Rifle, 10);
 		gun.isBot = true;
+		gun.infinityBullets = true;
+		gun.bulletsInMag = 1;
 		gun.shootDelay = 1;
 		bear.weapons = new[] { gun };
 

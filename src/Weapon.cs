@@ -153,7 +153,7 @@ public class Weapon : MonoBehaviour
 			{
 				if (arrowPrefab == null)
 				{
-					Resources.Load("Prefabs/ArrowPrefab.prefab");
+					arrowPrefab = Resources.Load("Prefabs/ArrowPrefab");
 				}
 			}
 
@@ -208,8 +208,8 @@ public class Weapon : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Branches are checked one after another, not as else-if, so a bot gun that fires a bullet
-	/// also falls into the bot branch and fires a second time in the same call.
+	/// Branches are checked one after another, not as else-if; a bot's gun takes only the gun
+	/// branch, so it fires once per call and only with bullets in the magazine.
 	/// </summary>
 	IEnumerator FireAction()
 	{
@@ -256,7 +256,7 @@ public class Weapon : MonoBehaviour
 			}
 		}
 
-		if (isBot) {
+		if (isBot && weaponType != WeaponType.Gun) {
 			canFire = false;
 			if (hasSound) {
 

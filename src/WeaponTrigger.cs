@@ -19,7 +19,7 @@ public class WeaponTrigger : MonoBehaviour
 		{
 			WeaponsStrenght.Instance.Breaking(1);
 			weaponController.meleeTrigger.enabled = false;
-			BotController _tb = other.GetComponent<BotController>();
+			BotController _tb = other.GetComponentInParent<BotController>();
 			if (_tb != null)
 			{
 				// Melee hits deal between half and full weapon damage.

@@ -46,6 +46,7 @@ public class WeaponsStrenght : MonoBehaviour
 				// The weapon breaks after a one-second delay counted down in Update.
 				flag = true;
 				t = 1;
+				itcurrent = GameController.Instance.weaponController.currentWeaponType;
 			}
 		}
 	}
@@ -77,7 +78,7 @@ public class WeaponsStrenght : MonoBehaviour
 	{
 		// Durability is reset before the item is consumed, so the weapon slot is full again if
 		// re-equipped.
-		GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].DurabilityMax;
+		GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].DurabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
         flag = false;
@@ -93,7 +94,7 @@ public class WeaponsStrenght : MonoBehaviour
 			if (t < 0)
 			{
 
-				BreakWeapon(GameController.Instance.weaponController.currentWeaponType);
+				BreakWeapon(itcurrent);
             }
 		}
 	}

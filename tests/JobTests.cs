@@ -104,6 +104,14 @@ public class JobTests {
 		Assert.True (World.player.meleeTrigger.enabled);
 		Run ("wait 0.5", "goto 0 1 4", "fire", "release");
 		Assert.InRange (BearHealth, 90, 95);
+		float health = BearHealth;
+		World.bear.GetComponent<BoxCollider> ().enabled = false;
+		GameObject paw = new GameObject ("Paw");
+		paw.transform.parent = World.bear.transform;
+		paw.transform.localPosition = Vector3.zero;
+		paw.AddComponent<BoxCollider> ().size = new Vector3 (1, 2, 1);
+		Run ("wait 0.5", "fire", "release");
+		Assert.InRange (health - BearHealth, 5, 10);
 	}
 
 	[Fact]
@@ -117,6 +125,9 @@ public class JobTests {
 		Run ("wait 1");
 		Assert.Equal ((ItemType.Fists, 0, 2), (World.player.currentWeaponType, Count (ItemType.Axe), Weapon (ItemType.Axe).Durability));
 		Assert.Equal (("", 1f), (percent.text, bar.fillAmount));
+		World.game.LootTheItem (ItemType.Axe);
+		Run ("equip Axe", "fire", "release", "wait 0.5", "fire", "release", "equip Rifle", "wait 1");
+		Assert.Equal ((0, 1, 2), (Count (ItemType.Axe), Count (ItemType.Rifle), Weapon (ItemType.Axe).Durability));
 	}
 
 	[Fact]
@@ -152,6 +163,11 @@ public class JobTests {
 	public void TheBearsGunHitsThePlayer () {
 		Run ("bear fire", "bear release");
 		Assert.InRange (Data.healthCurrent, 90, 92);
+		float health = Data.healthCurrent;
+		Run ("wait 1");
+		World.bear.weapons [0].bulletsInMag = 0;
+		Run ("bear fire", "bear release");
+		Assert.Equal (health, Data.healthCurrent);
 	}
 
 	[Fact]

@@ -42,9 +42,11 @@ namespace UnityEngine {
 		public static void DrawLine (Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 
-	// There are no assets here, so Load finds none.
+	// The project's Resources folders: what the scene's builder puts here, by path without extension.
 	public static class Resources {
-		public static Object Load (string path) => null;
+		public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object> ();
+
+		public static Object Load (string path) => assets.TryGetValue (path, out Object asset) ? asset : null;
 	}
 
 	public class WaitForSeconds {
