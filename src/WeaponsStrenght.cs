@@ -11,15 +11,15 @@ public class WeaponsStrenght : MonoBehaviour
 	public ScreenItem screenItem;
 	private static WeaponsStrenght _instance;
 
-	private bool flag;
-	private float t;
-	private ItemType itcurrent;
+	private bool isBreaking;
+	private float breakTimer;
+	private ItemType breakingItem;
 
 	public static WeaponsStrenght Instance
 	{
 		get
 		{
-			if (_instance == null && _instance == null)
+			if (_instance == null)
 			{
 				_instance = FindObjectOfType<WeaponsStrenght>();
 				
@@ -37,16 +37,16 @@ public class WeaponsStrenght : MonoBehaviour
 	public void Breaking(int damage)
 	{
 
-		// Fists never wear down; flag stops further wear once breaking is under way.
-		if (!flag && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
+		// Fists never wear down; isBreaking stops further wear once breaking is under way.
+		if (!isBreaking && GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
 		{
 			GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability -= damage;
 			if (GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.currentWeaponId].Durability <= 0)
 			{
 				// The weapon breaks after a one-second delay counted down in Update.
-				flag = true;
-				t = 1;
-				itcurrent = GameController.Instance.weaponController.currentWeaponType;
+				isBreaking = true;
+				breakTimer = 1;
+				breakingItem = GameController.Instance.weaponController.currentWeaponType;
 			}
 		}
 	}
@@ -81,20 +81,20 @@ public class WeaponsStrenght : MonoBehaviour
 		GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].Durability = GameController.Instance.weaponController.weapons[GameController.Instance.weaponController.GetNumber(it)].DurabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
-        flag = false;
+        isBreaking = false;
     }
 
 	public void Update()
 	{
 		UpdateScreenImage();
 
-		if (flag)
+		if (isBreaking)
 		{
-			t -= Time.deltaTime;
-			if (t < 0)
+			breakTimer -= Time.deltaTime;
+			if (breakTimer < 0)
 			{
 
-				BreakWeapon(itcurrent);
+				BreakWeapon(breakingItem);
             }
 		}
 	}
