@@ -89,7 +89,7 @@ public class Weapon : MonoBehaviour
 
 	public WeaponType weaponType;
 
-	private float _ft_max = 0.1f;
+	private float fireBallTime = 0.1f;
 
 	public float weaponGranade_force;
 
@@ -123,7 +123,7 @@ public class Weapon : MonoBehaviour
 
 	public GameObject fireP;
 
-	private float _ft_s;
+	private float fireBallTimer;
 
 	public Animator animator;
 
@@ -139,7 +139,7 @@ public class Weapon : MonoBehaviour
 	{
 		// Damage is fixed once at start; changing baseDamage or DamageCoaf later has no effect.
 		// Example: baseDamage 20, DamageCoaf 1.5 gives 30.
-		damage = (float)baseDamage * DamageCoaf;
+		damage = baseDamage * DamageCoaf;
 
 		sound = GetComponent<AudioSource>();
 		wp = GetComponentInParent<WeaponController>();
@@ -176,12 +176,12 @@ public class Weapon : MonoBehaviour
 
 			if (animator != null) {
 				animator.SetTrigger ("ChangeWeapon");
-				animator.SetFloat ("Pose", (float)((int)animationType));
+				animator.SetFloat ("Pose", (int)animationType);
 			}
 
 			if (wp.cameraAnimator != null) {
 				wp.cameraAnimator.SetTrigger ("ChangeWeapon");
-				wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType));
+				wp.cameraAnimator.SetFloat ("Pose", (int)animationType);
 			}
 		} else {
 			isActive = false;
@@ -217,7 +217,7 @@ public class Weapon : MonoBehaviour
 			canFire = false;
 
 			if (fireBall) {
-				_ft_s = _ft_max;
+				fireBallTimer = fireBallTime;
 
 				fireP.transform.Rotate (0, 0, UnityEngine.Random.Range (0, 180));
 
@@ -230,7 +230,7 @@ public class Weapon : MonoBehaviour
 
             if (wp.cameraAnimator != null) {
                 wp.cameraAnimator.SetTrigger("Attack");
-                wp.cameraAnimator.SetFloat("Pose", (float)((int)animationType));
+                wp.cameraAnimator.SetFloat("Pose", (int)animationType);
             }
 
             if (hasSound) {
@@ -300,12 +300,12 @@ public class Weapon : MonoBehaviour
 					animator.SetTrigger ("Attack");
 					// The drawn state uses the next pose value, one above the idle pose set when
 					// nocking.
-					animator.SetFloat ("Pose", (float)((int)animationType + 1));
+					animator.SetFloat ("Pose", (int)animationType + 1);
 				}
 
 				if (wp.cameraAnimator != null) {
 					wp.cameraAnimator.SetTrigger ("Attack");
-					wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType + 1));
+					wp.cameraAnimator.SetFloat ("Pose", (int)animationType + 1);
 				}
 
 				if (weaponAnimator != null) {
@@ -345,12 +345,12 @@ public class Weapon : MonoBehaviour
 
 				if (animator != null) {
 					animator.SetTrigger ("Attack");
-					animator.SetFloat ("Pose", (float)((int)animationType));
+					animator.SetFloat ("Pose", (int)animationType);
 				}
 
 				if (wp.cameraAnimator != null) {
 					wp.cameraAnimator.SetTrigger ("Attack");
-					wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType));
+					wp.cameraAnimator.SetFloat ("Pose", (int)animationType);
 				}
 
 				if (weaponAnimator != null) {
@@ -379,12 +379,12 @@ public class Weapon : MonoBehaviour
 
 				if (animator != null) {
 					animator.SetTrigger ("Attack");
-					animator.SetFloat ("Pose", (float)((int)animationType + 1));
+					animator.SetFloat ("Pose", (int)animationType + 1);
 				}
 
 				if (wp.cameraAnimator != null) {
 					wp.cameraAnimator.SetTrigger ("Attack");
-					wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType + 1));
+					wp.cameraAnimator.SetFloat ("Pose", (int)animationType + 1);
 				}
 
 				if (weaponAnimator != null) {
@@ -407,12 +407,12 @@ public class Weapon : MonoBehaviour
 
 				if (animator != null) {
 					animator.SetTrigger ("Attack");
-					animator.SetFloat ("Pose", (float)((int)animationType));
+					animator.SetFloat ("Pose", (int)animationType);
 				}
 
 				if (wp.cameraAnimator != null) {
 					wp.cameraAnimator.SetTrigger ("Attack");
-					wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType));
+					wp.cameraAnimator.SetFloat ("Pose", (int)animationType);
 				}
 
 				if (weaponAnimator != null) {
@@ -505,9 +505,9 @@ public class Weapon : MonoBehaviour
 				MiniGun_gun.Rotate (0, _minigunA, 0);
 			}
 
-			if (fireBall && _ft_s > 0) {
-				_ft_s -= Time.deltaTime;
-				if (_ft_s <= 0)
+			if (fireBall && fireBallTimer > 0) {
+				fireBallTimer -= Time.deltaTime;
+				if (fireBallTimer <= 0)
 					fireP.SetActive (false);
 			}
 
@@ -656,8 +656,7 @@ public class Weapon : MonoBehaviour
 						}
 				} else {
 					if (_hit.collider.tag == "Animal") {
-							BotController _tb = (BotController)_hit.transform.GetComponent<BotController> ();
-							_tb.GetHit (UnityEngine.Random.Range (damage * 0.8f, damage));
+							_hit.transform.GetComponent<BotController> ().GetHit (UnityEngine.Random.Range (damage * 0.8f, damage));
 					} else {
 						if (isFlare) {
 							flareTime = 10;
@@ -677,9 +676,9 @@ public class Weapon : MonoBehaviour
 					if (animator != null) {
 						// The camera animator is only driven when the arm animator exists.
 						wp.cameraAnimator.SetTrigger ("Attack");
-						wp.cameraAnimator.SetFloat ("Pose", (float)((int)animationType));
+						wp.cameraAnimator.SetFloat ("Pose", (int)animationType);
 					animator.SetTrigger ("Attack");
-						animator.SetFloat ("Pose", (float)((int)animationType));
+						animator.SetFloat ("Pose", (int)animationType);
 						
 
 					}
@@ -689,7 +688,7 @@ public class Weapon : MonoBehaviour
 				}
 
 					if (fireBall) {
-						_ft_s = _ft_max;
+						fireBallTimer = fireBallTime;
 						fireP.transform.Rotate (0, 0, UnityEngine.Random.Range (0, 180));
 
 						fireP.SetActive (true);
