@@ -123,7 +123,7 @@ public class WeaponController : MonoBehaviour
 
 			// Only guns and bows show ammo stats and get their spare count synced from the
 			// backpack.
-			if (weapons[i].weaponType.ToString() == "Gun" || weapons[i].weaponType.ToString() == "Bow")
+			if (weapons[i].weaponType == WeaponType.Gun || weapons[i].weaponType == WeaponType.Bow)
 			{
 				SetBullet(_itemStats.bullettype, i);
 				GameController.Instance.playerData.WeaponStats.enabled = true;
@@ -147,7 +147,7 @@ public class WeaponController : MonoBehaviour
 
 		for (int i = 0; i < weapons.Count(); i++)
 		{
-			if (weapons[i].weaponType.ToString() == "Gun" || weapons[i].weaponType.ToString() == "Bow")  
+			if (weapons[i].weaponType == WeaponType.Gun || weapons[i].weaponType == WeaponType.Bow)
 			{
 				var _itemStats = ItemsSetup.Instance.itemsDictionary[weapons[i].itemType];
 				SetBullet(_itemStats.bullettype, i);
@@ -248,13 +248,6 @@ public class WeaponController : MonoBehaviour
 
 	public void OnTriggerEnter(Collider other)
 	{
-        if (other.tag == "Animal")
-        {
-            BotController _tb = ((BotController)other.GetComponent<BotController>());
-
-        }
-
-
         if (other.tag == "Loot")
 		{
 			gameController.ProcessLoot(other, true);
