@@ -19,11 +19,10 @@ public class SearchWater : MonoBehaviour {
 
 		if (Physics.Raycast (Raydown, out rHit, 2000f)) {
 
-			GameObject tempobj = rHit.collider.gameObject;
 			// The button is hidden every frame and shown again only over water once the cooldown
 			// has passed.
 			collectWaterButton.SetActive (false);
-			if (tempobj.name == "RiverDno") {
+			if (rHit.collider.gameObject.name == "RiverDno") {
 				if (waterCooldown < 0) {
 					collectWaterButton.SetActive (true);
 
